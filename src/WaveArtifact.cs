@@ -42,8 +42,7 @@ public class WaveArtifact : MonoBehaviour
 			return 105f;
 		}
 
-		// AC reuses B's 80, which equals the C - A beat of 105 - 50 = 55 only if the constants
-		// change; as they stand, AC's single tone and beat are both 80.
+		// AC's single tone reuses B's 80; its beat is C - A, 105 - 50 = 55.
 		if (name == "AC")
 		{
 			return Mathf.Abs(getFrequency("B"));
@@ -68,7 +67,7 @@ public class WaveArtifact : MonoBehaviour
 
 		if (name == "AC")
 		{
-			return Mathf.Abs(getFrequency("B"));
+			return Mathf.Abs(getFrequency("C") - getFrequency("A"));
 		}
 		return 0f;
 	}

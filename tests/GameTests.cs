@@ -32,7 +32,7 @@ public class GameTests
 	public void ToneAndBeatFrequencies()
 	{
 		Assert.Equal(new[] { 50f, 80f, 105f, 80f, 0f }, new[] { "A", "B", "C", "AC", "AB" }.Select(WaveArtifact.getFrequency));
-		Assert.Equal(new[] { 30f, 25f, 80f, 0f }, new[] { "AB", "BC", "AC", "A" }.Select(WaveArtifact.getMonauralFrequency));
+		Assert.Equal(new[] { 30f, 25f, 55f, 0f }, new[] { "AB", "BC", "AC", "A" }.Select(WaveArtifact.getMonauralFrequency));
 	}
 
 	[Fact]
