@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Touching this object shows the stage-clear sign and returns to the menu after 3 seconds.
+/// The player touching this object shows the stage-clear sign and returns to the menu after 3 seconds.
 /// </summary>
 public class EndScript : MonoBehaviour 
 {
@@ -27,7 +27,7 @@ public class EndScript : MonoBehaviour
 	void OnCollisionEnter(Collision collision)
 	{
 		GameObject playerObj = GameObject.Find ("PlayerSphere");
-		if (playerObj != null)
+		if (playerObj != null && collision.gameObject == playerObj)
 		{
 			SoundThing soundThingObj = playerObj.GetComponent<SoundThing>();
 			if (soundThingObj != null)

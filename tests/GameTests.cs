@@ -173,9 +173,13 @@ public class GameTests
 	public void EndShowsStageClearThenMenuAfterThreeSeconds()
 	{
 		Load("protolevel");
+		Renderer stageClear = GameObject.Find("StageClear").GetComponent<Renderer>();
+		At("BallA").position = At("End").position;
+		Frames(1);
+		Assert.False(stageClear.enabled);
 		At("PlayerSphere").position = At("End").position;
 		Frames(1);
-		Assert.True(GameObject.Find("StageClear").GetComponent<Renderer>().enabled);
+		Assert.True(stageClear.enabled);
 		Assert.True(Playing("PlayerSphere", "levelDoneSound"));
 		Frames(148);
 		Assert.Equal("protolevel", Engine.sceneName);

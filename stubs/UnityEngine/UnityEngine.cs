@@ -215,6 +215,7 @@ namespace UnityEngine
 
 	public class Collision
 	{
+		public GameObject gameObject;
 		public Vector3 relativeVelocity;
 		public ContactPoint[] contacts;
 	}
@@ -394,10 +395,15 @@ namespace UnityEngine
 					if ((bodyA != null || bodyB != null) && normal.magnitude <= a.radius + b.radius && overlapping.Add((a, b)) && !touching.Contains((a, b)))
 					{
 						normal = Vector3.Normalize(normal);
-						Collision collision = new Collision { relativeVelocity = (bodyA?.velocity ?? new Vector3()) - (bodyB?.velocity ?? new Vector3()), contacts = new[] { new ContactPoint { point = b.transform.position + normal * b.radius, normal = normal } } };
-						foreach (MonoBehaviour behaviour in a.gameObject.GetComponents<MonoBehaviour>().Concat(b.gameObject.GetComponents<MonoBehaviour>()))
+						Vector3 relativeVelocity = (bodyA?.velocity ?? new Vector3()) - (bodyB?.velocity ?? new Vector3());
+						ContactPoint[] contacts = new[] { new ContactPoint { point = b.transform.position + normal * b.radius, normal = normal } };
+						foreach ((Collider self, Collider other) in new[] { (a, b), (b, a) })
 						{
-							Send(behaviour, "OnCollisionEnter", collision);
+							Collision collision = new Collision { gameObject = other.gameObject, relativeVelocity = relativeVelocity, contacts = contacts };
+							foreach (MonoBehaviour behaviour in self.gameObject.GetComponents<MonoBehaviour>())
+							{
+								Send(behaviour, "OnCollisionEnter", collision);
+							}
 						}
 					}
 				}
