@@ -16,8 +16,6 @@ public class followBall : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{		
-		Vector3 currentPos = gameObject.transform.position;
-
 		if (follow == null)
 		{
 			GameObject.Destroy(gameObject);
