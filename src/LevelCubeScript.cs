@@ -9,9 +9,8 @@ public class LevelCubeScript : MonoBehaviour
 	void Start () 
 	{
 		Vector2 textureScale = GetComponent<Renderer>().material.mainTextureScale;
-		Vector3 scale = transform.localScale;
 
-		textureScale.x = scale.x; 
+		textureScale.x = transform.localScale.x; 
 		textureScale.y = transform.localScale.y;
 
 		GetComponent<Renderer>().material.mainTextureScale = textureScale;
