@@ -45,7 +45,7 @@ public class WaveArtifact : MonoBehaviour
 		// AC's single tone reuses B's 80; its beat is C - A, 105 - 50 = 55.
 		if (name == "AC")
 		{
-			return Mathf.Abs(getFrequency("B"));
+			return getFrequency("B");
 		}
 		return 0f;
 	}
